@@ -28,6 +28,7 @@ public class GameCompleteScript : MonoBehaviour
     public int currentLevel;
     string niceTime;
 	public static float timer;
+	public static bool flagtimerstop;
     public AudioListener MainCam;
     public AudioSource bgAudio;
 	int incre;
@@ -39,6 +40,7 @@ public class GameCompleteScript : MonoBehaviour
 		// Success and fail leave timeScale at 0, and it persists across scene loads, so it is
 		// restored here.
 		Time.timeScale = 1;
+		flagtimerstop = false;
         // Subscribed here and removed in OnDisable, because a static event keeps a reference to
         // this object after it is gone.
         GamePlay.Failed += new GamePlay.GameCom(GameFail_Method);
@@ -75,7 +77,8 @@ public class GameCompleteScript : MonoBehaviour
 			{
 		// timer is static and this class never resets it, so it carries across scene reloads.
 		// Inside FixedUpdate, Time.deltaTime returns the fixed step.
-		timer += Time.deltaTime;
+		if (!flagtimerstop)
+			timer += Time.deltaTime;
 		int minutes = Mathf.FloorToInt(timer / 60.0f);
 		// Example: timer 125.4 gives minutes 2 and seconds 5, shown as "2:05".
 		int seconds = Mathf.FloorToInt(timer - minutes *60 );

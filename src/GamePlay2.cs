@@ -304,7 +304,7 @@ public class GamePlay2 : MonoBehaviour
         // GameEnd is started first and declares the win after 5 s whatever the unload state. With
         // 3 passengers, releases come at 0, 2 and 4 s.
         StartCoroutine("GameEnd");
-        GameCompleteScript2.flagtimerstop = true;
+        GameCompleteScript.flagtimerstop = true;
         // PassengerParent must have at least TotalPassengers children.
         TotalPass = new GameObject[TotalPassengers];
         for (int i = 0; i < (TotalPassengers); i++)
