@@ -206,7 +206,7 @@ namespace UnityEngine
 		static float Wrap(float angle)
 		{
 			angle %= 360f;
-			return angle < 0 ? angle + 360f : angle;
+			return angle < 0 ? angle + 360f : angle + 0f;
 		}
 
 		public void Rotate(Vector3 eulers)

@@ -68,12 +68,12 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 		static string file;
 
-		/// <summary>The host's side: reads the prefs file (null keeps the prefs in memory only).</summary>
+		/// <summary>The host's side: reads the prefs file and saves to it (null: the prefs stay in memory only).</summary>
 		public static void UseFile(string path)
 		{
 			file = path;
-			values.Clear();
 			if (path == null || !File.Exists(path)) return;
+			values.Clear();
 			foreach (string line in File.ReadAllLines(path))
 			{
 				string[] part = line.Split('\t');
