@@ -73,6 +73,12 @@ public class GameCompleteScript : MonoBehaviour
     }
     void FixedUpdate()
     {
+        // The level ends once, the first time GameIsOver is seen.
+        if (GameConstants.GameIsOver && once)
+        {
+            once = false;
+            if (GameConstants.GameFail) GameFail_Method(); else GameSuccess();
+        }
 		if(!GameManager.instance.isGamePaused)
 			{
 		// timer is static and this class never resets it, so it carries across scene reloads.

@@ -24,6 +24,7 @@ public abstract class Game : IDisposable
 		MainMenuScript.activecar = 0;
 		GameConstants.Hit_Target = false;
 		GameCompleteScript.timer = 0;
+		RenderSettings.skybox = null;
 	}
 
 	protected static void Start()
@@ -45,7 +46,7 @@ public abstract class Game : IDisposable
 
 	protected static bool Active(string name)
 	{
-		return Get(name).activeInHierarchy;
+		return GameObject.Find(name) != null;
 	}
 
 	protected static string Text(string name)
