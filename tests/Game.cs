@@ -57,6 +57,6 @@ public abstract class Game : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
-		Assert.Empty(Engine.Errors);
+		Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
 	}
 }
