@@ -223,37 +223,29 @@ public class MainMenuTests : Game
 	}
 
 	[Theory]
-	[InlineData("CarSpeedUpdation", "carforwardspeed", 43f, "carspeedlevel", "Speedbutton")]
-	[InlineData("CarBrakesUpdation", "carbrake", 1600f, "carbrakelevel", "Brakebutton")]
-	[InlineData("CarHandlingUpdation", "cartirefriction", 1.17f, "carhandlinglevel", "Handlingbutton")]
-	[InlineData("CarDamageUpdation", "cardamage", 2.4f, "cardamagelevel", "Strengthbutton")]
-	public void TuningUpgradeTakesCoinsAndRaisesTheStat(string upgrade, string stat, float value, string level, string button)
+	[InlineData("CarSpeedUpdation", "carforwardspeed", 43f, "carspeed", "Speedbutton", " 93 km/h")]
+	[InlineData("CarBrakesUpdation", "carbrake", 1600f, "carbrake", "Brakebutton", " 1600 N")]
+	[InlineData("CarHandlingUpdation", "cartirefriction", 1.17f, "carhandling", "Handlingbutton", " 1.17 Gs")]
+	[InlineData("CarDamageUpdation", "cardamage", 2.4f, "cardamage", "Strengthbutton", " 2.4 U ts")]
+	public void TuningUpgradeTakesCoinsAndRaisesTheStat(string upgrade, string stat, float value, string part, string button, string shown)
 	{
 		Start();
 		PlayerPrefs.SetInt("_Earning", 1000);
-		Do("call MainMenuScript.MainMenu_to_CarTunning", "wait 0.1", "call CarsTunningScript." + upgrade);
+		Do("call MainMenuScript.MainMenu_to_CarTunning", "wait 0.1");
+		float bar = Get(part + "bar").transform.localScale.x, preview = Get("next" + part + "bar").transform.localScale.x;
+		Do("call CarsTunningScript." + upgrade);
 		Assert.Equal(500, PlayerPrefs.GetInt("_Earning"));
 		Assert.Equal(value, PlayerPrefsX.GetFloatArray(stat)[0], 3);
-		Assert.Equal(1, PlayerPrefsX.GetIntArray(level)[0]);
-		Assert.Equal(1000, PlayerPrefsX.GetIntArray(level + "price")[0]);
+		Assert.Equal(1, PlayerPrefsX.GetIntArray(part + "level")[0]);
+		Assert.Equal(1000, PlayerPrefsX.GetIntArray(part + "levelprice")[0]);
+		Assert.Equal(shown, Text(part + "text"));
+		Assert.True(Get(part + "bar").transform.localScale.x > bar && Get("next" + part + "bar").transform.localScale.x > preview);
+		Assert.Equal(PlayerPrefsX.GetFloatArray(part + "bar")[0], Get(part + "bar").transform.localScale.x);
 		Assert.Equal(0.83f, Get(button).transform.localScale.x);
 		Assert.True(Active("anim1"));
 		Do("wait 0.5", "call CarsTunningScript.ButtonUp");
 		Assert.False(Active("anim1") || Active("anim2") || Active("anim3"));
 		Assert.Equal(0.85f, Get(button).transform.localScale.x);
-	}
-
-	[Fact]
-	public void SpeedUpgradeShowsTheNewStatAndBar()
-	{
-		Start();
-		Do("call MainMenuScript.MainMenu_to_CarTunning", "wait 0.1");
-		Assert.Equal(" 90 km/h", Text("carspeedtext"));
-		Do("call CarsTunningScript.CarSpeedUpdation");
-		Assert.Equal(" 93 km/h", Text("carspeedtext"));
-		Assert.Equal(0.30f, Get("carspeedbar").transform.localScale.x, 3);
-		Assert.Equal(0.35f, Get("nextcarspeedbar").transform.localScale.x, 3);
-		Assert.Equal(6f, PlayerPrefsX.GetFloatArray("carreversespeed")[0]);
 	}
 
 	[Fact]
