@@ -115,17 +115,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool isEnabled = true;
-
-		public bool enabled
-		{
-			get { return isEnabled; }
-			set
-			{
-				isEnabled = value;
-				if (this is MonoBehaviour behaviour && gameObject.activeInHierarchy) Engine.EnabledChanged(behaviour);
-			}
-		}
+		public bool enabled { get; set; } = true;
 	}
 
 	public class MonoBehaviour : Behaviour
