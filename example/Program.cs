@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -140,9 +141,9 @@ public static class Program
 
 	static void Show(string name)
 	{
-		foreach (GameObject go in Engine.Objects)
+		foreach (GameObject go in Engine.Objects.Where(o => o.name == name).Prepend(GameObject.Find(name)))
 		{
-			if (go.name != name) continue;
+			if (go == null) continue;
 			string line = name + ": active=" + go.activeInHierarchy;
 			Text text = go.GetComponent<Text>();
 			if (text != null) line += " text=\"" + text.text + "\"";
