@@ -141,19 +141,19 @@ public static class Program
 
 	static void Show(string name)
 	{
-		foreach (GameObject go in Engine.Objects.Where(o => o.name == name).Prepend(GameObject.Find(name)))
+		GameObject go = GameObject.Find(name) ?? Engine.Objects.FirstOrDefault(o => o.name == name);
+		if (go == null)
 		{
-			if (go == null) continue;
-			string line = name + ": active=" + go.activeInHierarchy;
-			Text text = go.GetComponent<Text>();
-			if (text != null) line += " text=\"" + text.text + "\"";
-			Image image = go.GetComponent<Image>();
-			if (image != null) line += " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
-			Transform t = go.transform;
-			Console.WriteLine(line + " scale=" + t.localScale + " position=" + t.position + " rotation=" + t.eulerAngles);
+			Console.WriteLine("no object named " + name);
 			return;
 		}
-		Console.WriteLine("no object named " + name);
+		string line = name + ": active=" + go.activeInHierarchy;
+		Text text = go.GetComponent<Text>();
+		if (text != null) line += " text=\"" + text.text + "\"";
+		Image image = go.GetComponent<Image>();
+		if (image != null) line += " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+		Transform t = go.transform;
+		Console.WriteLine(line + " scale=" + t.localScale + " position=" + t.position + " rotation=" + t.eulerAngles);
 	}
 
 	static string Pref(string key)
