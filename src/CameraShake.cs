@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Update, FixedUpdate and LateUpdate each add a new random offset of up to shake_intensity degrees
-/// to the current angles, so the offsets add up every frame.
+/// Update, FixedUpdate and LateUpdate each set the angles to a new random offset of up to
+/// shake_intensity degrees from the starting angles.
 /// </summary>
 public class CameraShake : MonoBehaviour
 
@@ -24,7 +24,7 @@ public class CameraShake : MonoBehaviour
     {
         
 
-         transform.localEulerAngles = transform.localEulerAngles + UnityEngine.Random.insideUnitSphere * shake_intensity;
+         transform.localEulerAngles = originRotation + UnityEngine.Random.insideUnitSphere * shake_intensity;
       
 
     }
@@ -34,7 +34,7 @@ public class CameraShake : MonoBehaviour
         
 
        
-        transform.localEulerAngles = transform.localEulerAngles + UnityEngine.Random.insideUnitSphere * shake_intensity;
+        transform.localEulerAngles = originRotation + UnityEngine.Random.insideUnitSphere * shake_intensity;
        
     }
 
@@ -43,7 +43,7 @@ public class CameraShake : MonoBehaviour
 
 
 
-        transform.localEulerAngles = transform.localEulerAngles + UnityEngine.Random.insideUnitSphere * shake_intensity;
+        transform.localEulerAngles = originRotation + UnityEngine.Random.insideUnitSphere * shake_intensity;
        
     }
 

@@ -136,7 +136,7 @@ public class CarUpdateScript : MonoBehaviour
             enginetext.transform.localPosition = new Vector3(80.1f, -7.4f, 18.4f);
 
         }
-        else if (currentearning >= engineupdatereqamount && flag)
+        else if (currentearning >= 500 && flag)
         {
             if (car == 0)
             {

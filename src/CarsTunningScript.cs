@@ -36,8 +36,7 @@ public class CarsTunningScript : MonoBehaviour
 
     void abc()
     {
-        // The car index comes from the menu or from the stored selection, but the lock is always
-        // read for MainMenuScript.activecar, so the two can refer to different cars.
+        // The car index comes from the menu or from the stored selection; the lock is read for it.
         if (flagcheck)
         {
             car = MainMenuScript.activecar;
@@ -46,7 +45,7 @@ public class CarsTunningScript : MonoBehaviour
         {
             car = PlayerPrefs.GetInt("Selected_Truck");
         }
-        _lock = PlayerPrefsX.GetBool("_VehicleLock" + MainMenuScript.activecar);
+        _lock = PlayerPrefsX.GetBool("_VehicleLock" + car);
         Debug.Log("Selected car is :- " + car);
         CarSpeedBarArr = PlayerPrefsX.GetFloatArray("carspeedbar");
         CarSpeedBar = CarSpeedBarArr[car];
@@ -61,12 +60,10 @@ public class CarsTunningScript : MonoBehaviour
         carhandlingbar.transform.localScale = new Vector3(CarHandlingBar, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
         cardamagebar.transform.localScale = new Vector3(CarDamageBar, cardamagebar.transform.localScale.y, cardamagebar.transform.localScale.z);
 
-        // Preview bars show the next step ahead of the current bar. Speed previews +0.02 here but
-        // +0.05 after a purchase, and brakes +0.05 here, so the preview width depends on whether a
-        // purchase has happened.
-        nextcarspeedbar.transform.localScale = new Vector3(CarSpeedBar + 0.02f, carspeedbar.transform.localScale.y, carspeedbar.transform.localScale.z);
+        // Preview bars show the next step ahead of the current bar, as each purchase adds it.
+        nextcarspeedbar.transform.localScale = new Vector3(CarSpeedBar + 0.05f, carspeedbar.transform.localScale.y, carspeedbar.transform.localScale.z);
         nextcarbrakebar.transform.localScale = new Vector3(CarBrakebar + 0.05f, carbrakebar.transform.localScale.y, carbrakebar.transform.localScale.z);
-        nextcarhandlingbar.transform.localScale = new Vector3(CarHandlingBar + 0.02f, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
+        nextcarhandlingbar.transform.localScale = new Vector3(CarHandlingBar + 0.05f, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
         nextcardamagebar.transform.localScale = new Vector3(CarDamageBar + 0.03f, cardamagebar.transform.localScale.y, cardamagebar.transform.localScale.z);
 
         CarSpeedLevelArr = PlayerPrefsX.GetIntArray("carspeedlevel");
@@ -271,9 +268,7 @@ public class CarsTunningScript : MonoBehaviour
                 CarHandlingBar = CaHandlingBarArr[car];
                 carhandlingbar.transform.localScale = new Vector3(CarHandlingBar + 0.05f, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
                 CaHandlingBarArr[car] = CarHandlingBar + 0.05f;
-                // The handling preview stays 0.02 ahead while the real bar grows by 0.05 per
-                // level, so the preview falls behind the bar after one purchase.
-                nextcarhandlingbar.transform.localScale = new Vector3(CaHandlingBarArr[car] + 0.02f, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
+                nextcarhandlingbar.transform.localScale = new Vector3(CaHandlingBarArr[car] + 0.05f, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
                 PlayerPrefsX.SetFloatArray("carhandlingbar", CaHandlingBarArr);
                 CarHandlingLevel = CarHandlingLevel + 1;
                 carhandlingleveltext.text = string.Empty + CarHandlingLevel;

@@ -36,7 +36,8 @@ public class CircularProgressBar : MonoBehaviour
         // 0.02 s step, each step adds about 0.0067, so the bar fills in 3 seconds.
         GameConstants.CircularProgress= Time.fixedDeltaTime / time;
 		circularSilder.fillAmount += GameConstants.CircularProgress;
-        if (circularSilder.fillAmount >= 1)
+        // The bar is switched off once it has reported success, so it reports only once.
+        if (circularSilder.fillAmount >= 1 && circularSilder.enabled)
         {
 			script.GameSuccess();
             circularSilder.enabled = false;

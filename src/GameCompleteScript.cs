@@ -41,6 +41,8 @@ public class GameCompleteScript : MonoBehaviour
 		// restored here.
 		Time.timeScale = 1;
 		flagtimerstop = false;
+		timer = 0;
+		GameManager.instance.isGamePaused = false;
         // Subscribed here and removed in OnDisable, because a static event keeps a reference to
         // this object after it is gone.
         GamePlay.Failed += new GamePlay.GameCom(GameFail_Method);
@@ -81,7 +83,7 @@ public class GameCompleteScript : MonoBehaviour
         }
 		if(!GameManager.instance.isGamePaused)
 			{
-		// timer is static and this class never resets it, so it carries across scene reloads.
+		// timer is static and is reset in OnEnable, so each level load starts it again at 0.
 		// Inside FixedUpdate, Time.deltaTime returns the fixed step.
 		if (!flagtimerstop)
 			timer += Time.deltaTime;
@@ -123,7 +125,9 @@ public class GameCompleteScript : MonoBehaviour
         // earlier level unlocks nothing.
         if(PlayerPrefs.GetInt("Selected_Level")==PlayerPrefs.GetInt("UnlockedLevels"))
         {
-            nextButon.SetActive(true);
+            // Start has destroyed the next button on the last level.
+            if (nextButon != null)
+                nextButon.SetActive(true);
             PlayerPrefs.SetInt("UnlockedLevels",PlayerPrefs.GetInt("UnlockedLevels")+1);
         }
         // Activated before the Find calls below, which cannot see inactive objects.
@@ -144,6 +148,7 @@ public class GameCompleteScript : MonoBehaviour
     {
 		if(!GameManager.instance.isGamePaused)
 		{
+		GameManager.instance.isGamePaused=true;
         GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody>().isKinematic=true;
         AudioListener.volume = 0.0f;
         pauseButton.SetActive(false);
@@ -162,7 +167,7 @@ public class GameCompleteScript : MonoBehaviour
 
     public void Resume()
     {
-		// Clears the flag that Pause and FixedUpdate check.
+		// Clears the flag that Pause sets and FixedUpdate checks.
 		GameManager.instance.isGamePaused=false;
         GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody>().isKinematic = false;
         pauseButton.SetActive(true);

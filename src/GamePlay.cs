@@ -54,12 +54,14 @@ public class GamePlay : MonoBehaviour
         }
 		ParkingImage = GameObject.Find ("ParkingImage");
 		ParkingImage.SetActive (false);
-		// BusStopsNum must not exceed the number of children under Stand.
+		// BusStopsNum must not exceed the number of children under Stand. The stop shown above
+		// stays shown.
 		BusStops = new GameObject[BusStopsNum];
 		for (int i = 0; i < BusStopsNum; i++)
 		{
 			BusStops[i] = Stand.transform.GetChild(i).gameObject;
-			BusStops[i].SetActive(false);
+			if (BusStops[i] != BusStop)
+				BusStops[i].SetActive(false);
 		}
         StopNum = 0;
        

@@ -177,13 +177,14 @@ public class GamePlay2 : MonoBehaviour
                 this.gameObject.GetComponent<Rigidbody>().velocity += this.transform.up * 1f;
                 GameConstants.targetEmpty = true;
                 BusStopsNum = Stand.transform.childCount;
-                // With more than one child under Stand, child 1 becomes the next stop; otherwise
-                // the destination opens.
-                if (BusStopsNum > 1)
+                // While Stand has a stop after this one, the finished stop is hidden and the next one
+                // shown; otherwise the destination opens.
+                if (BusStopsNum > StopNum + 1)
                 {
                     StopNum++;
                     Debug.Log(StopNum);
-                    BusStop = Stand.transform.GetChild(1).gameObject;
+                    BusStop.SetActive(false);
+                    BusStop = Stand.transform.GetChild(StopNum).gameObject;
                     BusStop.SetActive(true);
                     BusDoor.SetActive(false);
                     BusDoor.SetActive(true);

@@ -201,8 +201,10 @@ public class MainMenuScript : MonoBehaviour {
 		SoundFX [iSoundFX].SetActive (true);
 		Controls [iControls].SetActive (true);
 
-		// Only the saved truck is shown after all trucks were hidden above; "active" is not set
-		// from it here and keeps its field value.
+		// Only the saved truck is shown after all trucks were hidden above, and browsing and
+		// tuning start from it.
+		active = PlayerPrefs.GetInt ("Selected_Truck");
+		activecar = active;
 		Trucks [PlayerPrefs.GetInt ("Selected_Truck")].SetActive (true);
 	}
 	void Update()
@@ -567,12 +569,11 @@ public class MainMenuScript : MonoBehaviour {
 	}
 	public void Garage_to_LevelSelection()
 	{
-		LoadingScreen46.show();
-		CurrentLevelNumber ++;
-		// Leaving the garage waits while any popup is open, but the loading screen has already
-		// been shown and the counter raised before this check.
+		// Leaving the garage waits while any popup is open.
 		if(flagpopup)
 		{
+			LoadingScreen46.show();
+			CurrentLevelNumber ++;
 			TruckSelection_Canvas.SetActive (false);
 			LevelSelection_Canvas.SetActive (true);
 			LoadingScreen46.hide();

@@ -25,6 +25,8 @@ public class FreeRideTests : Game
 		Do("wait 0.2");
 		Assert.True(Active("GameComplete_dialog"));
 		Assert.Equal(750, PlayerPrefs.GetInt("_Earning"));
+		Do("call GameCompleteScript.Next", "wait 0.1");
+		Assert.Equal(750, PlayerPrefs.GetInt("_Earning"));
 
 		Do("call GameCompleteScript.Restart", "drive Water");
 		Assert.True(Active("GameFail_Dialog"));

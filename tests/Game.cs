@@ -23,7 +23,6 @@ public abstract class Game : IDisposable
 		MainMenuScript.flagpopup = true;
 		MainMenuScript.activecar = 0;
 		GameConstants.Hit_Target = false;
-		GameCompleteScript.timer = 0;
 		RenderSettings.skybox = null;
 	}
 

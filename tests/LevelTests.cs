@@ -117,6 +117,29 @@ public class LevelTests : Game
 	}
 
 	[Fact]
+	public void WithThreeStopsEachIsServedInTurnBeforeTheDestination()
+	{
+		Play(0);
+		GameObject stand = Get("Stand");
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject stop = UnityEngine.Object.Instantiate(Get("Stop"));
+			stop.transform.SetParent(stand.transform);
+			stop.SetActive(false);
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.True(stand.transform.GetChild(i).gameObject.activeSelf);
+			Assert.False(Active("Destination"));
+			Do("drive Parking", "wait 3.1", "touch Passenger1");
+			Assert.False(Active("Controls"));
+			Do("touch Passenger2");
+		}
+		Assert.True(Active("Destination") && Active("Controls"));
+		Assert.Equal(6, Get("PassengerParent").transform.childCount);
+	}
+
+	[Fact]
 	public void ParkingCountRestartsWhenTheBusMovesOrLeaves()
 	{
 		Play(0);
@@ -150,6 +173,9 @@ public class LevelTests : Game
 	{
 		Play(9);
 		Assert.DoesNotContain(Engine.Objects, o => o.name == "Next");
+		Do("set GameConstants.Hit_Target true", "wait 1.7");
+		Assert.True(Active("GameComplete_dialog"));
+		Assert.Equal("750", Text("_Score"));
 	}
 
 	[Theory]
@@ -213,6 +239,8 @@ public class LevelTests : Game
 		Assert.True(Active("Level1"));
 		Assert.False(Active("GameFail_Dialog"));
 		Assert.Equal(1f, Time.timeScale);
+		Do("set GameConstants.Hit_Target true", "wait 1.7", "set GameConstants.Hit_Target false");
+		Assert.Equal("0:01", Text("_Time"));
 		Do("call GameCompleteScript.MainMenu");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
@@ -266,5 +294,9 @@ public class LevelTests : Game
 		Assert.NotEqual(before, after);
 		foreach (float change in new[] { after.x - before.x, after.y - before.y, after.z - before.z })
 			Assert.True(Math.Abs(change) <= 0.9f + 1e-3f || Math.Abs(change) >= 360 - 0.9f - 1e-3f);
+		Do("wait 5");
+		Vector3 angles = Get("AnimatedCamera").transform.eulerAngles;
+		foreach (float angle in new[] { angles.x, angles.y, angles.z })
+			Assert.True(angle <= 0.3f + 1e-3f || angle >= 360 - 0.3f - 1e-3f);
 	}
 }

@@ -34,6 +34,8 @@ public class MainMenuTests : Game
 		Assert.Equal(watchVideo, PlayerPrefs.GetInt("watchvideo"));
 		Assert.True(Get("Control2").activeSelf && Get("Truck2").activeSelf);
 		Assert.False(Get("Control0").activeSelf || Get("Truck0").activeSelf);
+		Do("call MainMenuScript.MainMenu_to_TruckSelection", "call MainMenuScript.TruckSelection_to_MainMenu");
+		Assert.Equal(2, PlayerPrefs.GetInt("Selected_Truck"));
 	}
 
 	[Fact]
@@ -43,6 +45,8 @@ public class MainMenuTests : Game
 		Do("call MainMenuScript.MainMenu_to_TruckSelection");
 		Assert.True(Active("TruckSelection_Canvas") && Active("watchvideo"));
 		Assert.False(Active("MainMenu_Canvas"));
+		Do("call MainMenuScript.Garage_to_LevelSelection");
+		Assert.False(LoadingScreen46.shown || Active("LevelSelection_Canvas"));
 		Do("call MainMenuScript.Close_Watchvideo_ad", "wait 1.6", "call MainMenuScript.TruckSelection_to_CarTuning");
 		Assert.True(Active("CarTuning_Canvas") && Active("arrow"));
 		Do("call MainMenuScript.CarTuning_to_LevelSelection");
@@ -284,14 +288,26 @@ public class MainMenuTests : Game
 		Assert.Equal(500, PlayerPrefs.GetInt("_Earning"));
 		Assert.Equal(0, PlayerPrefsX.GetIntArray("carspeedlevel")[1]);
 		Assert.Equal(0, PlayerPrefs.GetInt("_Enginelevelcar2"));
+
+		// Tuning the stored selection, while the garage shows a locked truck, goes by the stored truck's lock.
+		Get("CarsTunning").GetComponent<CarsTunningScript>().flagcheck = false;
+		PlayerPrefs.SetInt("Selected_Truck", 0);
+		PlayerPrefs.SetInt("_Earning", 1000);
+		Do("call MainMenuScript.CarTuning_to_LevelSelection", "call MainMenuScript.LevelSelection_to_MainMenu", "call MainMenuScript.MainMenu_to_CarTunning", "wait 0.1");
+		Do("call CarsTunningScript.CarSpeedUpdation");
+		Assert.Equal(1, PlayerPrefsX.GetIntArray("carspeedlevel")[0]);
 	}
 
 	[Fact]
 	public void EngineUpgradeRaisesTheLevelUntilFull()
 	{
 		Start();
-		PlayerPrefs.SetInt("_Earning", 5000);
+		PlayerPrefs.SetInt("_Earning", 400);
 		Do("call MainMenuScript.MainMenu_to_CarTunning", "call CarUpdateScript.CarEngineUpdate");
+		Assert.Equal(0, PlayerPrefs.GetInt("_Enginelevelcar1"));
+		Assert.Equal(400, PlayerPrefs.GetInt("_Earning"));
+		PlayerPrefs.SetInt("_Earning", 5000);
+		Do("call CarUpdateScript.CarEngineUpdate");
 		Assert.Equal(500, PlayerPrefs.GetInt("_Enginelevelcar1"));
 		Assert.Equal(4500, PlayerPrefs.GetInt("_Earning"));
 		Assert.Equal(0.6f, Get("enginebarimage").transform.localScale.x, 3);

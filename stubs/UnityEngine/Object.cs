@@ -24,6 +24,33 @@ namespace UnityEngine
 		{
 			((GameObject)target).keepOnLoad = true;
 		}
+
+		/// <summary>As in Unity, a destroyed object compares equal to null.</summary>
+		public static bool operator ==(Object a, Object b)
+		{
+			bool aGone = (a as GameObject)?.destroyed ?? ReferenceEquals(a, null), bGone = (b as GameObject)?.destroyed ?? ReferenceEquals(b, null);
+			return aGone || bGone ? aGone && bGone : ReferenceEquals(a, b);
+		}
+
+		public static bool operator !=(Object a, Object b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object other)
+		{
+			return base.Equals(other);
+		}
+
+		public override int GetHashCode()
+		{
+			return base.GetHashCode();
+		}
+	}
+
+	public class MissingReferenceException : System.Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public sealed class GameObject : Object
@@ -49,6 +76,7 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
 			if (active == value) return;
 			bool before = activeInHierarchy;
 			active = value;
