@@ -28,8 +28,7 @@ namespace UnityEngine
 		/// <summary>As in Unity, a destroyed object compares equal to null.</summary>
 		public static bool operator ==(Object a, Object b)
 		{
-			bool aGone = (a as GameObject)?.destroyed ?? ReferenceEquals(a, null), bGone = (b as GameObject)?.destroyed ?? ReferenceEquals(b, null);
-			return aGone || bGone ? aGone && bGone : ReferenceEquals(a, b);
+			return ReferenceEquals(Live(a), Live(b));
 		}
 
 		public static bool operator !=(Object a, Object b)
@@ -37,14 +36,9 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public override bool Equals(object other)
+		static Object Live(Object o)
 		{
-			return base.Equals(other);
-		}
-
-		public override int GetHashCode()
-		{
-			return base.GetHashCode();
+			return o is GameObject go && go.destroyed ? null : o;
 		}
 	}
 
