@@ -15,7 +15,7 @@ public class CarsTunningScript : MonoBehaviour
     public GameObject Arrow;
 
     private int car;
-    private float[] CarSpeedBarArr, CarBrakeBarArr, CaHandlingBarArr, CarDamageBarArr, CarbrakesArr, CarDamageArr, CarForwardSpeedArr, CarReverseSpeedArr, CarTireFirctionArr, CarAntiRollArr;
+    private float[] CarSpeedBarArr, CarBrakeBarArr, CarHandlingBarArr, CarDamageBarArr, CarbrakesArr, CarDamageArr, CarForwardSpeedArr, CarReverseSpeedArr, CarTireFrictionArr, CarAntiRollArr;
     private int[] CarSpeedLevelArr, CarBrakeLevelArr, CarHandlingLevelArr, CarDamageLevelArr, CarSpeedLevelPriceArr, CarHandlingLevelPriceArr, CarBrakesLevelPriceArr, CarDamageLevelPriceArr;
     private float CarSpeedBar, CarBrakebar, CarHandlingBar, CarDamageBar;
     private int CarSpeedLevel, CarBrakeLevel, CarHandlingLevel, CarDamageLevel, CarSpeedPriceLevel, CarBrakePriceLevel, CarHandlingPriceLevel, CarDamagePriceLevel;
@@ -31,10 +31,10 @@ public class CarsTunningScript : MonoBehaviour
     {
         // Deferred by 0.1 s so the values it reads are set before this runs; upgrade buttons
         // pressed earlier would find null arrays.
-        Invoke("abc", 0.1f);
+        Invoke("LoadCarTuning", 0.1f);
     }
 
-    void abc()
+    void LoadCarTuning()
     {
         // The car index comes from the menu or from the stored selection; the lock is read for it.
         if (flagcheck)
@@ -51,8 +51,8 @@ public class CarsTunningScript : MonoBehaviour
         CarSpeedBar = CarSpeedBarArr[car];
         CarBrakeBarArr = PlayerPrefsX.GetFloatArray("carbrakebar");
         CarBrakebar = CarBrakeBarArr[car];
-        CaHandlingBarArr = PlayerPrefsX.GetFloatArray("carhandlingbar");
-        CarHandlingBar = CaHandlingBarArr[car];
+        CarHandlingBarArr = PlayerPrefsX.GetFloatArray("carhandlingbar");
+        CarHandlingBar = CarHandlingBarArr[car];
         CarDamageBarArr = PlayerPrefsX.GetFloatArray("cardamagebar");
         CarDamageBar = CarDamageBarArr[car];
         carspeedbar.transform.localScale = new Vector3(CarSpeedBar, carspeedbar.transform.localScale.y, carspeedbar.transform.localScale.z);
@@ -98,8 +98,8 @@ public class CarsTunningScript : MonoBehaviour
         // The shown speed is the stored forward speed plus 50; the stored value itself has no
         // offset.
         carspeedtext.text = " " + (CarForwardSpeedArr[car] + 50) + " km/h";
-        CarTireFirctionArr = PlayerPrefsX.GetFloatArray("cartirefriction");
-        carhandlingtext.text = " " + (CarTireFirctionArr[car]) + " Gs";
+        CarTireFrictionArr = PlayerPrefsX.GetFloatArray("cartirefriction");
+        carhandlingtext.text = " " + (CarTireFrictionArr[car]) + " Gs";
         CarDamageArr = PlayerPrefsX.GetFloatArray("cardamage");
         cardamagetext.text = " " + (CarDamageArr[car]) + " U ts";
         CarbrakesArr = PlayerPrefsX.GetFloatArray("carbrake");
@@ -141,8 +141,8 @@ public class CarsTunningScript : MonoBehaviour
             {
                 speedbutton.GetComponent<AudioSource>().Play();
                 Arrow.SetActive(false);
-                // The bar array was loaded once in abc and is updated in place, so repeated
-                // presses add up without reloading.
+                // The bar array was loaded once in LoadCarTuning and is updated in place, so
+                // repeated presses add up without reloading.
                 CarSpeedBar = CarSpeedBarArr[car];
                 carspeedbar.transform.localScale = new Vector3(CarSpeedBar + 0.05f, carspeedbar.transform.localScale.y, carspeedbar.transform.localScale.z);
                 CarSpeedBarArr[car] = CarSpeedBar + 0.05f;
@@ -153,8 +153,8 @@ public class CarsTunningScript : MonoBehaviour
                 CarSpeedLevelArr[car] = CarSpeedLevel;
                 PlayerPrefsX.SetIntArray("carspeedlevel", CarSpeedLevelArr);
 
-                // Reverse speed is read fresh here because abc never loads it. Each level adds 3
-                // to forward speed and 1 to reverse speed.
+                // Reverse speed is read fresh here because LoadCarTuning never loads it. Each level
+                // adds 3 to forward speed and 1 to reverse speed.
                 CarReverseSpeedArr = PlayerPrefsX.GetFloatArray("carreversespeed");
                 CarForwardSpeedArr[car] = CarForwardSpeedArr[car] + 3;
                 CarReverseSpeedArr[car] = CarReverseSpeedArr[car] + 1;
@@ -265,11 +265,11 @@ public class CarsTunningScript : MonoBehaviour
             {
                 handlebutton.GetComponent<AudioSource>().Play();
                 Arrow.SetActive(false);
-                CarHandlingBar = CaHandlingBarArr[car];
+                CarHandlingBar = CarHandlingBarArr[car];
                 carhandlingbar.transform.localScale = new Vector3(CarHandlingBar + 0.05f, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
-                CaHandlingBarArr[car] = CarHandlingBar + 0.05f;
-                nextcarhandlingbar.transform.localScale = new Vector3(CaHandlingBarArr[car] + 0.05f, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
-                PlayerPrefsX.SetFloatArray("carhandlingbar", CaHandlingBarArr);
+                CarHandlingBarArr[car] = CarHandlingBar + 0.05f;
+                nextcarhandlingbar.transform.localScale = new Vector3(CarHandlingBarArr[car] + 0.05f, carhandlingbar.transform.localScale.y, carhandlingbar.transform.localScale.z);
+                PlayerPrefsX.SetFloatArray("carhandlingbar", CarHandlingBarArr);
                 CarHandlingLevel = CarHandlingLevel + 1;
                 carhandlingleveltext.text = string.Empty + CarHandlingLevel;
                 CarHandlingLevelArr[car] = CarHandlingLevel;
@@ -279,10 +279,10 @@ public class CarsTunningScript : MonoBehaviour
                 // Antiroll is read fresh, like reverse speed. Friction and antiroll each gain 0.02
                 // per level.
                 CarAntiRollArr = PlayerPrefsX.GetFloatArray("carantiroll");
-                CarTireFirctionArr[car] = CarTireFirctionArr[car] + 0.02f;
+                CarTireFrictionArr[car] = CarTireFrictionArr[car] + 0.02f;
                 CarAntiRollArr[car] = CarAntiRollArr[car] + 0.02f;
-                carhandlingtext.text = " " + (CarTireFirctionArr[car]) + " Gs";
-                PlayerPrefsX.SetFloatArray("cartirefriction", CarTireFirctionArr);
+                carhandlingtext.text = " " + (CarTireFrictionArr[car]) + " Gs";
+                PlayerPrefsX.SetFloatArray("cartirefriction", CarTireFrictionArr);
                 PlayerPrefsX.SetFloatArray("carantiroll", CarAntiRollArr);
 
                 PlayerPrefs.SetInt("_Earning", currentearning - updatereqamount);

@@ -63,12 +63,12 @@ public class MainMenuScript : MonoBehaviour {
 	float[] CarDamageArr = {2.5f,2f,1.5f,1f};
 	float[] CarForwardSpeedArr = {40f,55f,70f,85f};
 	float[] CarReverseSpeedArr = {5f,10f,15f,20f};
-	float[] CarTireFirctionArr = {1.15f,1.25f,1.35f,1.45f};
+	float[] CarTireFrictionArr = {1.15f,1.25f,1.35f,1.45f};
 	float[] CarAntiRollArr = {0.55f,0.65f,0.75f,0.85f};
 	float[] CarSpeedBarArr = {0.25f,0.35f,0.6f,0.75f};
 	float[] CarHandlingBarArr = {0.15f,0.25f,0.5f,0.65f};
 	float[] CarBrakesBarArr = {0.2f,0.4f,0.65f,0.75f};
-	float[] CarDamgeBarArr = {0.3f,0.45f,0.6f,0.75f};
+	float[] CarDamageBarArr = {0.3f,0.45f,0.6f,0.75f};
 
 	int[] CarSpeedLevelArr = new int[]{0,0,0,0};
 	int[] CarHandlingLevelArr = new int[]{0,0,0,0};
@@ -115,11 +115,11 @@ public class MainMenuScript : MonoBehaviour {
 			PlayerPrefsX.SetFloatArray("carreversespeed",CarReverseSpeedArr);
 			PlayerPrefsX.SetFloatArray("carbrake",CarbrakesArr);
 			PlayerPrefsX.SetFloatArray("cardamage",CarDamageArr);
-			PlayerPrefsX.SetFloatArray("cartirefriction",CarTireFirctionArr);
+			PlayerPrefsX.SetFloatArray("cartirefriction",CarTireFrictionArr);
 			PlayerPrefsX.SetFloatArray("carantiroll",CarAntiRollArr);
 			PlayerPrefsX.SetFloatArray("carspeedbar",CarSpeedBarArr);
 			PlayerPrefsX.SetFloatArray("carbrakebar",CarBrakesBarArr);
-			PlayerPrefsX.SetFloatArray("cardamagebar",CarDamgeBarArr);
+			PlayerPrefsX.SetFloatArray("cardamagebar",CarDamageBarArr);
 			PlayerPrefsX.SetFloatArray("carhandlingbar",CarHandlingBarArr);
 
 			PlayerPrefsX.SetIntArray("carspeedlevel",CarSpeedLevelArr);	
