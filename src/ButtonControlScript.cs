@@ -37,8 +37,7 @@ public class ButtonControlScript : MonoBehaviour
         CrossPlatformInputManager.SetAxis("Jump", 0);
         GameConstants.SloMo_Time = 1;
         Total_GameTime = GameConstants.GameTime;
-        int a = PlayerPrefs.GetInt("UnlockedLevels");
-        Ranktext.text = "" + a;
+        Ranktext.text = "" + PlayerPrefs.GetInt("UnlockedLevels");
         if (PlayerPrefs.GetInt("_Control") > 1)
         {
             AccelInput = true;
@@ -55,14 +54,14 @@ public class ButtonControlScript : MonoBehaviour
     {
         if (flagaccelrate)
         {
-            float i = GameObject.Find("meter-pin").transform.eulerAngles.z;
+            float speedAngle = GameObject.Find("meter-pin").transform.eulerAngles.z;
 
             // eulerAngles.z lies in [0, 360). Both pins sweep down only while the speed pin reads
             // 88 or more, so the rpm pin stops with it.
-            if (i >= 88)
+            if (speedAngle >= 88)
             {
 
-                print(i);
+                print(speedAngle);
                 GameObject.Find("meter-pin").transform.Rotate(Vector3.back * Time.deltaTime * 15);
                 GameObject.Find("rpmpin").transform.Rotate(Vector3.back * Time.deltaTime * 8);
 
@@ -72,15 +71,15 @@ public class ButtonControlScript : MonoBehaviour
         }
         else
         {
-            float a = GameObject.Find("meter-pin").transform.eulerAngles.z;
-            float b = GameObject.Find("rpmpin").transform.eulerAngles.z;
+            float speedAngle = GameObject.Find("meter-pin").transform.eulerAngles.z;
+            float rpmAngle = GameObject.Find("rpmpin").transform.eulerAngles.z;
             // Off throttle, the needles climb back to rest at 310 (speed) and 305 (rpm), at 60 and
             // 70 degrees per second.
-            if (a < 310)
+            if (speedAngle < 310)
             {
                 GameObject.Find("meter-pin").transform.Rotate(Vector3.forward * Time.deltaTime * 60);
             }
-            if (b < 305)
+            if (rpmAngle < 305)
             {
                 GameObject.Find("rpmpin").transform.Rotate(Vector3.forward * Time.deltaTime * 70);
             }

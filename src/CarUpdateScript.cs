@@ -29,40 +29,38 @@ public class CarUpdateScript : MonoBehaviour
         // unchanged.
         int car = MainMenuScript.activecar;
         print(car);
-        bool flag = false;
-        flag = PlayerPrefsX.GetBool("_VehicleLock" + MainMenuScript.activecar);
         if (car == 0)
         {
             engineupdatereqamount = PlayerPrefs.GetInt("_Enginelevelcar1");
             enginetext.text = " " + PlayerPrefs.GetInt("_Enginelevelcar1");
             // The saved bar value is an offset added to the bar's scene scale, not an absolute
             // width, so the bar must start at its base width each time the screen loads.
-            float fl = PlayerPrefs.GetFloat("_car1bar");
-            enginebarimage.transform.localScale = new Vector3(enginebarimage.transform.localScale.x + fl, enginebarimage.transform.localScale.y,
+            float barOffset = PlayerPrefs.GetFloat("_car1bar");
+            enginebarimage.transform.localScale = new Vector3(enginebarimage.transform.localScale.x + barOffset, enginebarimage.transform.localScale.y,
                 enginebarimage.transform.localScale.z);
         }
         else if (car == 1)
         {
             engineupdatereqamount = PlayerPrefs.GetInt("_Enginelevelcar2");
             enginetext.text = " " + PlayerPrefs.GetInt("_Enginelevelcar2");
-            float fl = PlayerPrefs.GetFloat("_car2bar");
-            enginebarimage.transform.localScale = new Vector3(enginebarimage.transform.localScale.x + fl, enginebarimage.transform.localScale.y,
+            float barOffset = PlayerPrefs.GetFloat("_car2bar");
+            enginebarimage.transform.localScale = new Vector3(enginebarimage.transform.localScale.x + barOffset, enginebarimage.transform.localScale.y,
                 enginebarimage.transform.localScale.z);
         }
         else if (car == 2)
         {
             engineupdatereqamount = PlayerPrefs.GetInt("_Enginelevelcar3");
             enginetext.text = " " + PlayerPrefs.GetInt("_Enginelevelcar3");
-            float fl = PlayerPrefs.GetFloat("_car3bar");
-            enginebarimage.transform.localScale = new Vector3(enginebarimage.transform.localScale.x + fl, enginebarimage.transform.localScale.y,
+            float barOffset = PlayerPrefs.GetFloat("_car3bar");
+            enginebarimage.transform.localScale = new Vector3(enginebarimage.transform.localScale.x + barOffset, enginebarimage.transform.localScale.y,
     enginebarimage.transform.localScale.z);
         }
         else if (car == 3)
         {
             engineupdatereqamount = PlayerPrefs.GetInt("_Enginelevelcar4");
             enginetext.text = " " + PlayerPrefs.GetInt("_Enginelevelcar4");
-            float fl = PlayerPrefs.GetFloat("_car4bar");
-            enginebarimage.transform.localScale = new Vector3(enginebarimage.transform.localScale.x + fl, enginebarimage.transform.localScale.y,
+            float barOffset = PlayerPrefs.GetFloat("_car4bar");
+            enginebarimage.transform.localScale = new Vector3(enginebarimage.transform.localScale.x + barOffset, enginebarimage.transform.localScale.y,
     enginebarimage.transform.localScale.z);
         }
        
@@ -95,8 +93,7 @@ public class CarUpdateScript : MonoBehaviour
     {
         int car = MainMenuScript.activecar;
         print(car);
-        bool flag = false;
-        flag = PlayerPrefsX.GetBool("_VehicleLock" + MainMenuScript.activecar);
+        bool flag = PlayerPrefsX.GetBool("_VehicleLock" + MainMenuScript.activecar);
         // For a car whose lock flag is false the stored level is not read, so the amount keeps
         // whatever Start loaded and the purchase branch below is skipped.
         if (flag)
@@ -144,10 +141,10 @@ public class CarUpdateScript : MonoBehaviour
                 enginetext.text = " " + PlayerPrefs.GetInt("_Enginelevelcar1");
                 PlayerPrefs.SetInt("_Earning", currentearning - 500);
                 moneytext.text = " " + PlayerPrefs.GetInt("_Earning");
-                float fl = PlayerPrefs.GetFloat("_car1bar");
+                float barOffset = PlayerPrefs.GetFloat("_car1bar");
                 // Each purchase adds 0.1 to the saved bar offset, and Start adds that offset back
                 // on the next load.
-                PlayerPrefs.SetFloat("_car1bar", fl + 0.1f);
+                PlayerPrefs.SetFloat("_car1bar", barOffset + 0.1f);
                 enginesound.Play();
                 arrow.SetActive(false);
                 PlayerPrefs.Save();
@@ -158,8 +155,8 @@ public class CarUpdateScript : MonoBehaviour
                 enginetext.text = " " + PlayerPrefs.GetInt("_Enginelevelcar2");
                 PlayerPrefs.SetInt("_Earning", currentearning - 500);
                 moneytext.text = " " + PlayerPrefs.GetInt("_Earning");
-                float fl = PlayerPrefs.GetFloat("_car2bar");
-                PlayerPrefs.SetFloat("_car2bar", fl + 0.1f);
+                float barOffset = PlayerPrefs.GetFloat("_car2bar");
+                PlayerPrefs.SetFloat("_car2bar", barOffset + 0.1f);
                 enginesound.Play();
                 arrow.SetActive(false);
                 PlayerPrefs.Save();
@@ -170,8 +167,8 @@ public class CarUpdateScript : MonoBehaviour
                 enginetext.text = " " + PlayerPrefs.GetInt("_Enginelevelcar3");
                 PlayerPrefs.SetInt("_Earning", currentearning - 500);
                 moneytext.text = " " + PlayerPrefs.GetInt("_Earning");
-                float fl = PlayerPrefs.GetFloat("_car3bar");
-                PlayerPrefs.SetFloat("_car3bar", fl + 0.1f);
+                float barOffset = PlayerPrefs.GetFloat("_car3bar");
+                PlayerPrefs.SetFloat("_car3bar", barOffset + 0.1f);
                 enginesound.Play();
                 arrow.SetActive(false);
                 PlayerPrefs.Save();
@@ -182,8 +179,8 @@ public class CarUpdateScript : MonoBehaviour
                 enginetext.text = " " + PlayerPrefs.GetInt("_Enginelevelcar4");
                 PlayerPrefs.SetInt("_Earning", currentearning - 500);
                 moneytext.text = " " + PlayerPrefs.GetInt("_Earning");
-                float fl = PlayerPrefs.GetFloat("_car4bar");
-                PlayerPrefs.SetFloat("_car4bar", fl + 0.1f);
+                float barOffset = PlayerPrefs.GetFloat("_car4bar");
+                PlayerPrefs.SetFloat("_car4bar", barOffset + 0.1f);
                 enginesound.Play();
                 PlayerPrefs.Save();
                 arrow.SetActive(false);

@@ -34,7 +34,6 @@ public class DriftChek : MonoBehaviour {
             curScore++;
             Drift.enabled = true;
             Drift.text =curScore.ToString();
-			GameConstants.DriftAmount = GameConstants.DriftAmount;
             // Every change queues another call. The first one fires 3 s after the streak began,
             // banks it and cancels the rest.
             Invoke("Score_check", 3);

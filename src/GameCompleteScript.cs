@@ -45,8 +45,8 @@ public class GameCompleteScript : MonoBehaviour
 		GameManager.instance.isGamePaused = false;
         // Subscribed here and removed in OnDisable, because a static event keeps a reference to
         // this object after it is gone.
-        GamePlay.Failed += new GamePlay.GameCom(GameFail_Method);
-        CircularProgressBar.ParkSuccess += new CircularProgressBar.GameCom(GameSuccess);
+        GamePlay.Failed += GameFail_Method;
+        CircularProgressBar.ParkSuccess += GameSuccess;
         currentLevel = PlayerPrefs.GetInt("Selected_Level");
         currentLevelPoints = PlayerPrefs.GetInt("LevelPoints"+currentLevel);
 
@@ -54,8 +54,8 @@ public class GameCompleteScript : MonoBehaviour
 
     void OnDisable()
     {
-        GamePlay.Failed -= new GamePlay.GameCom(GameFail_Method);
-        CircularProgressBar.ParkSuccess -= new CircularProgressBar.GameCom(GameSuccess);
+        GamePlay.Failed -= GameFail_Method;
+        CircularProgressBar.ParkSuccess -= GameSuccess;
     }
 
     // Use this for initialization
@@ -196,7 +196,6 @@ public class GameCompleteScript : MonoBehaviour
     public void Restart()
     {
         LoadingScreen46.show();
-        AudioListener.volume = 1;
         AudioListener.volume = 1;
         GameConstants.GameIsOver = false;
         GameConstants.GameFail = false;

@@ -308,12 +308,11 @@ public class GamePlay2 : MonoBehaviour
         GameCompleteScript.flagtimerstop = true;
         // PassengerParent must have at least TotalPassengers children.
         TotalPass = new GameObject[TotalPassengers];
-        for (int i = 0; i < (TotalPassengers); i++)
+        for (int i = 0; i < TotalPassengers; i++)
         {
             TotalPass[i] = PassengerParent.transform.GetChild(i).gameObject;
-            GameObject temp = PassengerParent.transform.GetChild(i).gameObject;
-            temp.transform.LookAt(MoveTo);
-            temp.GetComponent<Animation>().CrossFade("walk");
+            TotalPass[i].transform.LookAt(MoveTo);
+            TotalPass[i].GetComponent<Animation>().CrossFade("walk");
         }
         while (TotalPassengers > 0)
         {

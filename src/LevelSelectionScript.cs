@@ -91,12 +91,12 @@ public class LevelSelectionScript : MonoBehaviour {
 		// A lock copy only plays the click and returns, so a locked level never loads.
 		if(gameObject.name == "Lock") //locked levels
 		{
-			int lockno = int.Parse(transform.parent.name.ToString());
+			int lockno = int.Parse(transform.parent.name);
 			once = true; GameConstants.levelTime = 3f;
 			return;
 		}
 		Debug.Log ("pressed");
-		int gameObjectNameInInteger =  int.Parse(gameObject.name.ToString()); 
+		int gameObjectNameInInteger =  int.Parse(gameObject.name); 
 		Debug.Log(gameObjectNameInInteger);
 		LoadingScreen46.show();
 		PlayerPrefs.SetInt ("Selected_Level", gameObjectNameInInteger); // store level num to load for next time

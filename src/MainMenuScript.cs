@@ -187,7 +187,7 @@ public class MainMenuScript : MonoBehaviour {
 		}
 
 		// Vehicle 0 is always marked owned, so the starting truck never shows a lock or price.
-		PlayerPrefsX.SetBool ("_VehicleLock" + 0.ToString (), true);
+		PlayerPrefsX.SetBool ("_VehicleLock" + 0, true);
 
 		money.text = string.Empty + PlayerPrefs.GetInt ("_Earning").ToString ();
 
@@ -448,8 +448,7 @@ public class MainMenuScript : MonoBehaviour {
 	}
 	public void Bus_Unlocked()
 	{
-		int gt = PlayerPrefs.GetInt("_watch");
-		if(gt == 1)
+		if(PlayerPrefs.GetInt("_watch") == 1)
 		{
 			
 			// Vehicle 1 is the one unlocked by a watched video; the lock and price UI are updated
@@ -458,9 +457,8 @@ public class MainMenuScript : MonoBehaviour {
 			watchad.SetActive(false);
 
 
-						bool _lock = false;
 						price.text = string.Empty + _price[1];
-			_lock = PlayerPrefsX.GetBool("_VehicleLock" + 1.ToString());
+			bool _lock = PlayerPrefsX.GetBool("_VehicleLock" + 1);
 						if (_lock) {
 							Vehicle_Lock.SetActive (false);
 							Buy_btn.SetActive (false);
@@ -664,9 +662,8 @@ public class MainMenuScript : MonoBehaviour {
 		} else {
 			Left_Button.SetActive (true);
 		}
-		bool _lock = false;
 		// The vehicle lock key is "_VehicleLock" plus its index; true means owned.
-		_lock = PlayerPrefsX.GetBool ("_VehicleLock" + active.ToString ());
+		bool _lock = PlayerPrefsX.GetBool ("_VehicleLock" + active.ToString ());
 		if (_lock) {
 			Vehicle_Lock.SetActive (false);
 			Buy_btn.SetActive (false);
@@ -697,8 +694,7 @@ public class MainMenuScript : MonoBehaviour {
 			activecar = active;
 
 		}
-		bool _lock = false;
-		_lock = PlayerPrefsX.GetBool ("_VehicleLock" + active.ToString ());
+		bool _lock = PlayerPrefsX.GetBool ("_VehicleLock" + active.ToString ());
 		if (_lock) {
 			price.text = string.Empty;
 			watchad.SetActive (false);
@@ -783,10 +779,7 @@ public class MainMenuScript : MonoBehaviour {
 		if(flagpopup)
 		{
 			flagpopup = false;
-			bool _lock = false;
-			_lock = PlayerPrefsX.GetBool ("_VehicleLock" + active.ToString ());
-			// Only affordability is checked here; the owned state read just above does not affect
-			// which dialog opens.
+			// Only affordability is checked here, not whether the vehicle is already owned.
 			if (PlayerPrefs.GetInt ("_Earning") >= _price [active]){
 				BlackBackground.SetActive(true);
 				AreYouSure_Dialog.SetActive(true);
